@@ -1,0 +1,8 @@
+using System.Collections.ObjectModel;
+
+namespace EntityFactory.ViewModels
+{
+    public class VMAttributeItems : ObservableCollection<VMAttributeItem>
+    {
+    }
+}

@@ -1,0 +1,202 @@
+using System;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using EntityFactory.Database;
+using EntityFactory.ViewModels;
+using PaddedwallDAL;
+using WpfCommon.Controls;
+using WpfCommon.WPFFolderBrowser;
+
+namespace EntityFactory.Windows
+{
+    /// <summary>
+    /// Interaction logic for WndGenerateOneStoredProcEntity.xaml
+    /// </summary>
+    public partial class WndGenerateOneStoredProcEntity : NotifiableWindow
+    {
+        #region Variables & Properties
+        public FactoryConnectionString EFConnString { get { return Singleton<FactoryConnectionStringleton>.Instance.EFConnString; } }
+        public BLL BLL { get { return Singleton<BLLSingleton>.Instance.BLL; } }
+        public VMAppSettings AppSettings { get { return VMAppSettings.Settings; } }
+
+        private GeneratorSettings genSettings;
+        public GeneratorSettings GenSettings
+        {
+            get { return genSettings; }
+            set
+            {
+                if (value != genSettings)
+                {
+                    genSettings = value;
+                    NotifyPropertyChanged();
+                }
+            }
+        }
+
+        private VMStoredProcItem spItem;
+        public VMStoredProcItem SpItem
+        {
+            get { return spItem; }
+            set
+            {
+                if (value != spItem)
+                {
+                    spItem = value;
+                    NotifyPropertyChanged();
+                }
+            }
+        }
+        private string dbName;
+        public string DBName
+        {
+            get { return dbName; }
+            set
+            {
+                if (value != dbName)
+                {
+                    dbName = value;
+                    NotifyPropertyChanged();
+                }
+            }
+        }
+        private string modelFileContent;
+        public string ModelFileContent
+        {
+            get { return modelFileContent; }
+            set
+            {
+                if (value != modelFileContent)
+                {
+                    modelFileContent = value;
+                    NotifyPropertyChanged();
+                }
+            }
+
+        }
+
+        private string viewmodelFileContent;
+        public string ViewmodelFileContent
+        {
+            get { return viewmodelFileContent; }
+            set
+            {
+                if (value != viewmodelFileContent)
+                {
+                    viewmodelFileContent = value;
+                    NotifyPropertyChanged();
+                }
+            }
+        }
+        private bool modelGenerated;
+        public bool ModelGenerated
+        {
+            get { return modelGenerated; }
+            set
+            {
+                if (value != modelGenerated)
+                {
+                    modelGenerated = value;
+                    NotifyPropertyChanged();
+                }
+            }
+        }
+        private bool viewmodelGenerated;
+        public bool ViewmodelGenerated
+        {
+            get { return viewmodelGenerated; }
+            set
+            {
+                if (value != viewmodelGenerated)
+                {
+                    viewmodelGenerated = value;
+                    NotifyPropertyChanged();
+                }
+            }
+        }
+
+        #endregion
+
+        #region Constructors & Initialization
+        public WndGenerateOneStoredProcEntity()
+        {
+            InitializeComponent();
+            DataContext = this;
+        }
+
+        public WndGenerateOneStoredProcEntity(VMStoredProcItem item) : this()
+        {
+            DBName = EFConnString.DatabaseName;
+            SpItem = item;
+            this.Title = $"{this.Title} (for {DBName}.{item.SchemaName}.{item.ItemName})";
+        }
+        #endregion
+
+        #region Event Handlers
+
+        private void btnGenerate_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            SpItem.Generate(GenSettings);
+            if (SpItem.GenCodeStatus == GenStatus.SUCCESS)
+            {
+                string content = string.Empty;
+                if (SpItem.ModelGenerated)
+                {
+                    content = System.IO.File.ReadAllText(Path.Combine(AppSettings.LastModelPath, SpItem.ModelFileName));
+                    ModelFileContent = content.Replace("\t", "    ");
+                }
+                if (SpItem.ViewmodelGenerated)
+                {
+                    content = System.IO.File.ReadAllText(Path.Combine(AppSettings.LastViewmodelPath, SpItem.ViewmodelFileName));
+                    ViewmodelFileContent = content.Replace("\t", "    ");
+                }
+            }
+        }
+
+
+        private void NotifiableWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            GenSettings = new GeneratorSettings();
+        }
+
+        private string BrowseForFolder()
+        {
+            string path = string.Empty;
+            WPFFolderBrowserDialog dlg = new WPFFolderBrowserDialog();
+
+            try
+            {
+                dlg.ShowDialog(this);
+                path = dlg.FileName;
+            }
+            catch (Exception)
+            {
+            }
+
+            return path;
+        }
+
+        private void btnBrowse_Click(object sender, RoutedEventArgs e)
+        {
+            GenSettings.ModelPath = BrowseForFolder();
+        }
+
+        private void btnVMBrowse_Click(object sender, RoutedEventArgs e)
+        {
+            GenSettings.ViewmodelPath = BrowseForFolder();
+        }
+
+        private void btnDone_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
+
+        #endregion
+
+        private void BtnParams_Click(object sender, RoutedEventArgs e)
+        {
+            WndSetProcParams wndSetParams = new WndSetProcParams(this.SpItem);
+            wndSetParams.ShowDialog();
+        }
+    }
+}
