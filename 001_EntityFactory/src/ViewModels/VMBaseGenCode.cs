@@ -9,10 +9,9 @@ using ObjectExtensions;
 using EntityFactory.Common;
 using EntityFactory.Database;
 using EntityFactory.Models;
-using ZennorexDAL;
+using PaddedwallDAL;
 using WpfCommon;
 using System.IO;
-using EntityFactory.Common.AppCommands;
 using static EntityFactory.Common.AppGlobals;
 
 namespace EntityFactory.ViewModels

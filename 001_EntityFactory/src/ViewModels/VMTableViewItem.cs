@@ -113,7 +113,7 @@ namespace EntityFactory.ViewModels {
 
       string propFormat = "{0}{1" + ",-" + string.Format("{0}", 16 + maxCol) + "}{{ get; set; }}";
 
-      this.StartRegion(ref code, "model properties", needLeadingBlankLine: true);
+      this.StartRegion(ref code, "model properties", blankLineBefore: true);
       foreach (VMReturnedColumn col in this.ReturnedColumns) {
         if (!string.IsNullOrEmpty(genSettings.ModelAttributes)) {
           string attr = string.Format("[{0}]", genSettings.ModelAttributes);
@@ -126,7 +126,7 @@ namespace EntityFactory.ViewModels {
       this.EndRegion(ref code, "model properties");
 
       if (AppSettings.ModelMakeCRUDProperties || AppSettings.ModelAddSqlParam) {
-        this.StartRegion(ref code, "database properties", needLeadingBlankLine: true);
+        this.StartRegion(ref code, "database properties", blankLineBefore: true);
       }
 
       if (genSettings.CreateSqlParams) {

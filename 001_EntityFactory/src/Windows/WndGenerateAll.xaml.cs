@@ -67,7 +67,7 @@ namespace EntityFactory.Windows
         {
             InitializeComponent();
             DataContext = this;
-            StoredProcedures = new VMStoredProcItems(showDialog: true);
+            StoredProcedures = new VMStoredProcItems(init: true);
         }
 
         public WndGenerateAll(VMStoredProcItems storedProcs, string dbname)
@@ -92,7 +92,7 @@ namespace EntityFactory.Windows
         {
             try
             {
-                StoredProcedures.GenerateFiles(includeViewModel: true);
+                StoredProcedures.GenerateFiles(onlyDataProcs: true);
                 EnableShowButtons = true;
                 RefreshListView();
             }

@@ -3,7 +3,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 
-using ZennorexDAL;
+using PaddedwallDAL;
 using WpfCommon.Controls;
 using WpfCommon.WPFFolderBrowser;
 using EntityFactory.ViewModels;

@@ -2,7 +2,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 
-using ZennorexDAL;
+using PaddedwallDAL;
 using WpfCommon.Controls;
 using EntityFactory.ViewModels;
 using EntityFactory.Database;

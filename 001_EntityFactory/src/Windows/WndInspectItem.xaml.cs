@@ -1,5 +1,5 @@
 using System.Windows;
-using ZennorexDAL;
+using PaddedwallDAL;
 using WpfCommon.Controls;
 using EntityFactory.ViewModels;
 using EntityFactory.Database;

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-using ZennorexDAL;
+using PaddedwallDAL;
 using WpfCommon;
 using WpfCommon.Controls;
 using EntityFactory.ViewModels;

@@ -165,7 +165,7 @@ namespace EntityFactory.WizardPages
         public WizPgStoredProcs(string pageName, string shortName, string subtitle)
             : base(pageName, shortName, subtitle)
         {
-            StoredProcedures = new VMStoredProcItems(true);
+            StoredProcedures = new VMStoredProcItems(false);
             InitializeComponent();
             Background = EFGlobals.BrushTransparent;
             DataContext = this;

@@ -11,7 +11,7 @@ using EntityFactory.ViewModels;
 using MsgBoxEx;
 using EntityFactory.Windows;
 using ObjectExtensions;
-using ZennorexDAL;
+using PaddedwallDAL;
 
 namespace EntityFactory.WizardPages
 {
@@ -165,7 +165,7 @@ namespace EntityFactory.WizardPages
 				VMDbNameItem db = (VMDbNameItem)this.SharedData.GetItem("SelectedDB").Value;
 				string dbName = db.DbName;
 				EFConnString.ChangeDatabase(dbName);
-				TablesViews = new VMTableViewItems(getInstructions: true);
+				TablesViews = new VMTableViewItems(init: true);
 				ParentWiz.SharedData.AddUpdateItem("TablesViews", TablesViews);
 				CanEnablePage = TablesViews.Count > 0;
 			}
@@ -179,7 +179,7 @@ namespace EntityFactory.WizardPages
 			VMTableViewItems selectedItems = null;
 			if (lvProcs.SelectedItems.Count > 0)
 			{
-				selectedItems = new VMTableViewItems(getInstructions: false);
+				selectedItems = new VMTableViewItems(init: false);
 				selectedItems.AddRange(lvProcs.SelectedItems.Cast<VMTableViewItem>().Select(x => x).ToList());
 			}
 			return selectedItems;

@@ -602,7 +602,7 @@ namespace WpfCommon.Controls
         {
             // Counts distinct ShortName values. Example: short names a, b, a give 2 distinct
             // against 3 pages, so the result is false. An empty Pages collection gives false.
-            var itemCount = this.Pages.DistinctBy(x => x.ShortName).Count();
+            var itemCount = ExtendIEnumerable.DistinctBy(this.Pages, x => x.ShortName).Count();
             bool result = this.Pages.Count > 0 && itemCount == this.Pages.Count;
 
             return result;
