@@ -112,6 +112,8 @@ namespace EntityFactory.Models {
       EntFacSettings.Default.ModelAddSqlParam = this.ModelAddSqlParam;
       EntFacSettings.Default.ModelMakeCRUDProperties = this.ModelMakeCRUDProperties;
       EntFacSettings.Default.ModelSeparateInsertUpdate = this.ModelSeparateInsertUpdate;
+      EntFacSettings.Default.ModelPropsVirtual = this.ModelPropsVirtual;
+      EntFacSettings.Default.ModelAnnotateProps = this.ModelAnnotateProps;
 
       EntFacSettings.Default.ViewmodelPrefix = this.ViewmodelPrefix;
       EntFacSettings.Default.ViewmodelNamespace = this.ViewmodelNamespace;
@@ -119,6 +121,7 @@ namespace EntityFactory.Models {
       EntFacSettings.Default.ViewmodelInheritsNamespace = this.ViewmodelInheritsNamespace;
       EntFacSettings.Default.ViewmodelFieldNamePrefix = this.ViewmodelFieldNamePrefix;
       EntFacSettings.Default.ViewmodelPropsVirtual = this.ViewmodelPropsVirtual;
+      EntFacSettings.Default.ViewmodelAnnotateProps = this.ViewmodelAnnotateProps;
 
       EntFacSettings.Default.CodeSnippetIDataError = this.CodeSnippetIDataError;
       EntFacSettings.Default.CodeSnippetINotifyProperty = this.CodeSnippetINotifyProperty;

@@ -153,7 +153,7 @@ namespace EntityFactory.ViewModels
 				{
 					sb.AppendLine(annotations);
 				}
-				string virt = this.AppSettings.ViewmodelPropsVirtual ? "virtual " : string.Empty;
+				string virt = this.AppSettings.ModelPropsVirtual ? "virtual " : string.Empty;
 
 				sb.AppendFormat("public {0}{1,-8} {2} {{ get; set; }}", virt, dt, this.ColumnName.PadRight(this.LongestPropertyName));
 				return sb.ToString();

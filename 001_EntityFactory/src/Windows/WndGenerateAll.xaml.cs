@@ -126,14 +126,12 @@ namespace EntityFactory.Windows
 
         private void btnBrowse_Click(object sender, RoutedEventArgs e)
         {
-            WPFFolderBrowserDialog dlg = new WPFFolderBrowserDialog();
-            dlg.ShowDialog(this);
+            StoredProcedures.GenSettings.ModelPath = BrowseForFolder();
         }
 
         private void btnVMBrowse_Click(object sender, RoutedEventArgs e)
         {
-            WPFFolderBrowserDialog dlg = new WPFFolderBrowserDialog();
-            dlg.ShowDialog(this);
+            StoredProcedures.GenSettings.ViewmodelPath = BrowseForFolder();
         }
 
         private void btnDone_Click(object sender, RoutedEventArgs e)

@@ -6,6 +6,7 @@ using System.Windows.Media;
 using EntityFactory.ViewModels;
 using WpfCommon.Controls;
 using EntityFactory.Database;
+using EntityFactory.Windows;
 using MsgBoxEx;
 
 namespace EntityFactory.WizardPages
@@ -126,6 +127,7 @@ namespace EntityFactory.WizardPages
 		}
 		private void BtnVMHelp_Click(object sender, RoutedEventArgs e)
 		{
+			new WndHelpViewmodelSettings { Owner = ParentWindow }.ShowDialog();
 		}
 		private void LbSnippets_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
