@@ -5,6 +5,10 @@ using System.Linq;
 using EntityFactory;
 using EntityFactory.Database;
 using EntityFactory.ViewModels;
+using Xunit;
+
+// The program's singletons are shared by every test.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {

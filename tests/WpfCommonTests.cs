@@ -7,8 +7,6 @@ using WpfCommon;
 using WpfCommon.Controls;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Tests
 {
     public class WpfCommonTests
