@@ -40,6 +40,7 @@ namespace Tests
             Assert.Equal(new[] { "Customer", "CustomerNames" }, items.Select(x => x.ItemName));
             Assert.Equal(DBObjectType.Table, Item(items, "Customer").DBObjectType);
             Assert.Equal(DBObjectType.View, Item(items, "CustomerNames").DBObjectType);
+            Assert.Equal(2, new BLL(FactoryConnectionStringleton.Instance.EFConnString.ConnectionString).GetTableViewItems().Count);
         }
 
         [Fact]
@@ -144,6 +145,9 @@ namespace Tests
             id.PassAsNull = true;
             Assert.True(getCustomer.Execute());
 
+            Assert.True(Item(new VMStoredProcItems(true), "RenameCustomer").Parameters.Last().CastValue(out value));
+            Assert.Null(value);
+
             getCustomer.Parameters.Clear();
             Assert.False(getCustomer.Execute());
             Assert.Contains("expects parameter '@ID'", getCustomer.ExecuteException.Message);
@@ -186,10 +190,14 @@ namespace Tests
 
             AppSettings.ModelPrefix = "Saved";
             AppSettings.ModelPropsVirtual = false;
+            AppSettings.ModelAnnotateProps = false;
+            AppSettings.ViewmodelAnnotateProps = false;
             AppSettings.Save();
             AppSettings reloaded = new AppSettings();
             Assert.Equal("Saved", reloaded.ModelPrefix);
             Assert.False(reloaded.ModelPropsVirtual);
+            Assert.False(reloaded.ModelAnnotateProps);
+            Assert.False(reloaded.ViewmodelAnnotateProps);
             Assert.False(AppSettings.IsModified);
         }
     }

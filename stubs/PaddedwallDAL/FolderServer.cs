@@ -22,7 +22,7 @@ namespace PaddedwallDAL
         private const RegexOptions Options = RegexOptions.IgnoreCase | RegexOptions.Singleline;
         private const string Name = @"\[[^\]]*\]|[\w@#$]+";
         private static readonly Regex SelectForm = new Regex(
-            @"^SELECT\s+(?:TOP\s*\([^)]*\)\s*)?(?<list>.+?)\s+FROM\s+(?<obj>(?:" + Name + @")(?:\s*\.\s*(?:" + Name + @")){0,2})(?:[\s;(].*)?$", Options);
+            @"^SELECT\s+(?:DISTINCT\s+)?(?:TOP\s*\([^)]*\)\s*)?(?<list>.+?)\s+FROM\s+(?<obj>(?:" + Name + @")(?:\s*\.\s*(?:" + Name + @")){0,2})(?:[\s;(].*)?$", Options);
         private static readonly Regex ColumnForm = new Regex(
             @"^(?:(?:" + Name + @")\s*\.\s*)?(?<name>" + Name + @"|\*)(?:\s+(?:AS\s+)?(?<alias>" + Name + @"))?$", Options);
 

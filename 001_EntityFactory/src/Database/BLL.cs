@@ -39,6 +39,11 @@ namespace EntityFactory.Database
             ConnectionString = EFConnString.ConnectionString;
         }
 
+        private string DatabaseName
+        {
+            get { return EFConnString?.DatabaseName ?? new SqlConnectionStringBuilder(ConnectionString).InitialCatalog; }
+        }
+
         private static string QuoteIdentifier(string name)
         {
             return name == null ? null : name.Replace("]", "]]");
@@ -88,8 +93,8 @@ namespace EntityFactory.Database
                          + @" join sys.schemas as c on c.schema_id = b.schema_id"
                          + @" WHERE a.object_id IN (SELECT a.object_id FROM sys.objects WHERE [type]='P')"
                          + @" ORDER BY c.[Name], b.[Name];";
-            query = string.Format(query, QuoteIdentifier(EFConnString.DatabaseName));
-            var result = (EFConnString.DatabaseName == "master") ? null : ExecuteQuery<StoredProcItem>(query);
+            query = string.Format(query, QuoteIdentifier(DatabaseName));
+            var result = (DatabaseName == "master") ? null : ExecuteQuery<StoredProcItem>(query);
             return result;
         }
 
@@ -104,8 +109,8 @@ namespace EntityFactory.Database
                          + @"   JOIN sys.schemas AS b ON b.name = a.table_schema"
                          + @"  WHERE TABLE_TYPE IN ('BASE TABLE', 'VIEW') AND TABLE_CATALOG = @dbName"
                          + @"  ORDER BY a.TABLE_SCHEMA, a.Table_Name;";
-            query = string.Format(query, QuoteIdentifier(EFConnString.DatabaseName));
-            SqlParameter[] parameters = { new SqlParameter("@dbName", EFConnString.DatabaseName) };
+            query = string.Format(query, QuoteIdentifier(DatabaseName));
+            SqlParameter[] parameters = { new SqlParameter("@dbName", DatabaseName) };
             var result = ExecuteQuery<TableViewItem>(query, parameters);
             return result;
         }

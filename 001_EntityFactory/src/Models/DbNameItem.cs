@@ -14,9 +14,13 @@ namespace EntityFactory.Models {
       string currentDb = FactoryConnectionStringleton.Instance.EFConnString.DatabaseName;
       FactoryConnectionStringleton.Instance.EFConnString.ChangeDatabase("master");
       
-      List<DbNameItem> x = BLLSingleton.Instance.BLL.GetDBNames();
-
-      FactoryConnectionStringleton.Instance.EFConnString.ChangeDatabase(currentDb);
+      List<DbNameItem> x;
+      try {
+        x = BLLSingleton.Instance.BLL.GetDBNames();
+      }
+      finally {
+        FactoryConnectionStringleton.Instance.EFConnString.ChangeDatabase(currentDb);
+      }
 
       this.AddRange(x);
     }

@@ -930,10 +930,10 @@ namespace EntityFactory.ViewModels
             sb.AppendFormat("{0}if (this.PropertyChanged != null)", AppGlobals.Tabs(1)).AppendLine();
             sb.AppendFormat("{0}{{", AppGlobals.Tabs(1)).AppendLine();
             sb.AppendFormat("{0}this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));", AppGlobals.Tabs(2)).AppendLine();
-            sb.AppendFormat("{0}if (propertyName != \"IsModified\")", AppGlobals.Tabs(2)).AppendLine();
-            sb.AppendFormat("{0}{{", AppGlobals.Tabs(2)).AppendLine();
-            sb.AppendFormat("{0}this.IsModified = true;", AppGlobals.Tabs(3)).AppendLine();
-            sb.AppendFormat("{0}}}", AppGlobals.Tabs(2)).AppendLine();
+            sb.AppendFormat("{0}}}", AppGlobals.Tabs(1)).AppendLine();
+            sb.AppendFormat("{0}if (propertyName != \"IsModified\")", AppGlobals.Tabs(1)).AppendLine();
+            sb.AppendFormat("{0}{{", AppGlobals.Tabs(1)).AppendLine();
+            sb.AppendFormat("{0}this.IsModified = true;", AppGlobals.Tabs(2)).AppendLine();
             sb.AppendFormat("{0}}}", AppGlobals.Tabs(1)).AppendLine();
             sb.AppendFormat("{0}}}", AppGlobals.Tabs(0)).AppendLine();
 
@@ -951,7 +951,7 @@ namespace EntityFactory.ViewModels
             sb.AppendFormat("{0}/// <summary>", AppGlobals.Tabs(0)).AppendLine();
             sb.AppendFormat("{0}/// Gets an error message indicating what is wrong with this object.", AppGlobals.Tabs(0)).AppendLine();
             sb.AppendFormat("{0}/// </summary>", AppGlobals.Tabs(0)).AppendLine();
-            sb.AppendFormat("{0}public string Error {{ get {{ return \"Error\"; }} }}", AppGlobals.Tabs(0)).AppendLine();
+            sb.AppendFormat("{0}public string Error {{ get {{ return string.Empty; }} }}", AppGlobals.Tabs(0)).AppendLine();
             sb.AppendLine();
 
             sb.AppendFormat("{0}/// <summary>", AppGlobals.Tabs(0)).AppendLine();

@@ -425,7 +425,7 @@ namespace EntityFactory.ViewModels
 					switch (this.ParameterType.ToUpper())
 					{
 						case "BIT":
-							value = ($"{this.ParameterValue.ToUpper()}".IsIn("1,TRUE", true) ? 1 : 0) == 1;
+							value = ($"{this.ParameterValue?.ToUpper()}".IsIn("1,TRUE", true) ? 1 : 0) == 1;
 							break;
 						case "TINYINT":
 							{
@@ -508,7 +508,7 @@ namespace EntityFactory.ViewModels
 						case "CHAR":
 						case "NCHAR":
 							// Trim ParameterValue to the parameter length
-							if (this.ParameterValue.Length > this.ParameterLength)
+							if (this.ParameterValue?.Length > this.ParameterLength)
 							{
 								this.ParameterValue = this.ParameterValue.Substring(0, this.ParameterLength);
 							}

@@ -122,7 +122,7 @@ namespace EntityFactory.ViewModels
 							break;
 					}
 				}
-				if (this.AppSettings.UseNullableTypes && dt != "string")
+				if (this.AppSettings.UseNullableTypes && dt.ToLower() != "string")
 				{
 					dt = $"{dt}?";
 				}
@@ -307,7 +307,10 @@ namespace EntityFactory.ViewModels
 				switch (this.Model.DataType.ToString())
 				{
 					case "System.String":
-						sb.AppendFormat("[StringLength({0})]", this.Model.MaxLength);
+						if (this.Model.MaxLength > 0)
+						{
+							sb.AppendFormat("[StringLength({0})]", this.Model.MaxLength);
+						}
 						break;
 				}
 			}

@@ -441,11 +441,11 @@ namespace EntityFactory.ViewModels
 							}
 						}
 					}
+				}
 
-					if (AppSettings.ModelAddSqlParam)
-					{
-						this.EndRegion(ref sb, "database properties", false, false);
-					}
+				if (AppSettings.ModelAddSqlParam)
+				{
+					this.EndRegion(ref sb, "database properties", false, false);
 				}
 				// end properties
 
@@ -479,7 +479,8 @@ namespace EntityFactory.ViewModels
 					item.ParameterName,
 					item.MappedColumn.ColumnName).AppendLine();
 			}
-			sb.AppendFormat("{0}}}", AppGlobals.Tabs(4)).AppendLine();
+			sb.AppendFormat("{0}}};", AppGlobals.Tabs(4)).AppendLine();
+			sb.AppendFormat("{0}return value;", AppGlobals.Tabs(4)).AppendLine();
 			sb.AppendFormat("{0}}}", AppGlobals.Tabs(3)).AppendLine();
 			sb.AppendFormat("{0}}}", AppGlobals.Tabs(2)).AppendLine();
 			string addMappingProperty = sb.ToString();

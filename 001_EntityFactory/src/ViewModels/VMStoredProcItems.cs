@@ -194,6 +194,11 @@ namespace EntityFactory.ViewModels
 				this.NotifyPropertyChanged("ModelFiles");
 				this.NotifyPropertyChanged("ViewmodelFiles");
 			}
+
+			int processed = onlyDataProcs ? this.Count(x => x.IsVisible) : this.Count;
+			this.FileCount = this.ModelFiles.Count + this.ViewmodelFiles.Count;
+			this.ModelsGenerated = processed > 0 && this.ModelFiles.Count == processed;
+			this.ViewmodelsGenerated = processed > 0 && this.ViewmodelFiles.Count == processed;
 		}
 		#endregion methods
 	}

@@ -194,6 +194,7 @@ namespace EntityFactory.ViewModels {
       }
       catch (System.Exception ex) {
         if (ex != null) {
+          this.GenCodeStatus = GenStatus.FAIL;
         }
       }
     }

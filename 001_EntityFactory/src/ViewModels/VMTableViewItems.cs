@@ -140,6 +140,10 @@ namespace EntityFactory.ViewModels {
         this.NotifyPropertyChanged("ModelFiles");
         this.NotifyPropertyChanged("ViewmodelFiles");
       }
+
+      this.FileCount = this.ModelFiles.Count + this.ViewmodelFiles.Count;
+      this.ModelsGenerated = this.Count > 0 && this.ModelFiles.Count == this.Count;
+      this.ViewmodelsGenerated = this.Count > 0 && this.ViewmodelFiles.Count == this.Count;
     }
 
     #endregion

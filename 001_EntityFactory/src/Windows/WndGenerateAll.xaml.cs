@@ -107,15 +107,17 @@ namespace EntityFactory.Windows
             cv.Refresh();
         }
 
-        private string BrowseForFolder()
+        private string BrowseForFolder(string currentPath)
         {
-            string path = string.Empty;
+            string path = currentPath;
             WPFFolderBrowserDialog dlg = new WPFFolderBrowserDialog();
 
             try
             {
-                dlg.ShowDialog(this);
-                path = dlg.FileName;
+                if (dlg.ShowDialog(this) == true)
+                {
+                    path = dlg.FileName;
+                }
             }
             catch (Exception)
             {
@@ -126,12 +128,12 @@ namespace EntityFactory.Windows
 
         private void btnBrowse_Click(object sender, RoutedEventArgs e)
         {
-            StoredProcedures.GenSettings.ModelPath = BrowseForFolder();
+            StoredProcedures.GenSettings.ModelPath = BrowseForFolder(StoredProcedures.GenSettings.ModelPath);
         }
 
         private void btnVMBrowse_Click(object sender, RoutedEventArgs e)
         {
-            StoredProcedures.GenSettings.ViewmodelPath = BrowseForFolder();
+            StoredProcedures.GenSettings.ViewmodelPath = BrowseForFolder(StoredProcedures.GenSettings.ViewmodelPath);
         }
 
         private void btnDone_Click(object sender, RoutedEventArgs e)

@@ -112,15 +112,17 @@ namespace EntityFactory.Windows
         }
 
         #region BrowseForFolder
-        private string BrowseForFolder()
+        private string BrowseForFolder(string currentPath)
         {
-            string path = string.Empty;
+            string path = currentPath;
             WPFFolderBrowserDialog ofd = new WPFFolderBrowserDialog();
 
             try
             {
-                ofd.ShowDialog(this);
-                path = ofd.FileName;
+                if (ofd.ShowDialog(this) == true)
+                {
+                    path = ofd.FileName;
+                }
             }
             catch (Exception)
             {
@@ -134,12 +136,12 @@ namespace EntityFactory.Windows
 
         private void btnBrowse_Click(object sender, RoutedEventArgs e)
         {
-            TablesViews.GenSettings.ModelPath = BrowseForFolder();
+            TablesViews.GenSettings.ModelPath = BrowseForFolder(TablesViews.GenSettings.ModelPath);
         }
 
         private void btnVMBrowse_Click(object sender, RoutedEventArgs e)
         {
-            TablesViews.GenSettings.ViewmodelPath = BrowseForFolder();
+            TablesViews.GenSettings.ViewmodelPath = BrowseForFolder(TablesViews.GenSettings.ViewmodelPath);
         }
         #endregion
 

@@ -159,15 +159,17 @@ namespace EntityFactory.Windows
             GenSettings = new GeneratorSettings();
         }
 
-        private string BrowseForFolder()
+        private string BrowseForFolder(string currentPath)
         {
-            string path = string.Empty;
+            string path = currentPath;
             WPFFolderBrowserDialog dlg = new WPFFolderBrowserDialog();
 
             try
             {
-                dlg.ShowDialog(this);
-                path = dlg.FileName;
+                if (dlg.ShowDialog(this) == true)
+                {
+                    path = dlg.FileName;
+                }
             }
             catch (Exception)
             {
@@ -178,12 +180,12 @@ namespace EntityFactory.Windows
 
         private void btnBrowse_Click(object sender, RoutedEventArgs e)
         {
-            GenSettings.ModelPath = BrowseForFolder();
+            GenSettings.ModelPath = BrowseForFolder(GenSettings.ModelPath);
         }
 
         private void btnVMBrowse_Click(object sender, RoutedEventArgs e)
         {
-            GenSettings.ViewmodelPath = BrowseForFolder();
+            GenSettings.ViewmodelPath = BrowseForFolder(GenSettings.ViewmodelPath);
         }
 
         private void btnDone_Click(object sender, RoutedEventArgs e)

@@ -88,18 +88,19 @@ namespace EntityFactory.Windows
             GenSettings = new GeneratorSettings();
         }
 
-        private string BrowseForFolder()
+        private string BrowseForFolder(string currentPath)
         {
-            string pathName = string.Empty;
+            string pathName = currentPath;
 
             WPFFolderBrowserDialog folderBrowser = new WPFFolderBrowserDialog();
 
             try
             {
-                folderBrowser.ShowDialog(this);
-
-                // Get the chosen folder path name.
-                pathName = folderBrowser.FileName;
+                if (folderBrowser.ShowDialog(this) == true)
+                {
+                    // Get the chosen folder path name.
+                    pathName = folderBrowser.FileName;
+                }
 
             }
             catch (Exception)
@@ -112,12 +113,12 @@ namespace EntityFactory.Windows
 
         private void btnBrowse_Click(object sender, RoutedEventArgs e)
         {
-            GenSettings.ModelPath = BrowseForFolder();
+            GenSettings.ModelPath = BrowseForFolder(GenSettings.ModelPath);
         }
 
         private void btnVMBrowse_Click(object sender, RoutedEventArgs e)
         {
-            GenSettings.ViewmodelPath = BrowseForFolder();
+            GenSettings.ViewmodelPath = BrowseForFolder(GenSettings.ViewmodelPath);
         }
 
         private void btnDone_Click(object sender, RoutedEventArgs e)

@@ -33,12 +33,15 @@ namespace EntityFactory.Windows
             InitializeComponent();
             DataContext = this;
             ItemBody = item.ProcBody;
+            Init(item);
         }
 
         public WndInspectItem(VMTableViewItem item)
         {
             InitializeComponent();
             DataContext = this;
+            ItemBody = item.QueryText;
+            Init(item);
         }
 
         private void Init(VMBaseGenCode item)

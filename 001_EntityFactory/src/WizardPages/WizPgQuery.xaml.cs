@@ -12,6 +12,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -231,11 +232,12 @@ namespace EntityFactory.WizardPages
 
 		private string NormalizeQuery(string query, bool execute)
 		{
-			if (query.IsLike("SELECT%"))
+			if (query.TrimStart().IsLike("SELECT%"))
 			{
-				query = query.TrimStart(' ').TrimStart("SELECT TOP(", true).TrimStart("SELECT", true);
+				Match select = Regex.Match(query.TrimStart(), @"^SELECT\b\s*(DISTINCT\s+)?(TOP\s*(\([^)]*\)|\d+)(\s+PERCENT)?(\s+WITH\s+TIES)?\s*)?", RegexOptions.IgnoreCase);
+				query = query.TrimStart().Substring(select.Length);
 
-				query = $"{(execute ? "" : "SET NOEXEC ON; ")}SELECT TOP(0) {query}";
+				query = $"{(execute ? "" : "SET NOEXEC ON; ")}SELECT {select.Groups[1].Value}TOP(0) {query}";
 			}
 
 			return query;

@@ -82,7 +82,7 @@ namespace EntityFactory.WizardPages
 			{
 				FactoryConnectionStringleton.Instance.Init("master", AppSettings.DBServer, "master", false, un, pw);
 			}
-			BLL bll = new BLL(EFConnString.ConnectionString);
+			BLL bll = new BLL(new FactoryConnectionString("master", AppSettings.DBServer, "master", false, un, pw).ConnectionString);
 			string err = bll.TestConnection();
 			string msg = string.IsNullOrEmpty(err) ? "Connection is valid" : err;
 			string caption = string.IsNullOrEmpty(err) ? "SUCCESS!" : "FAILED!";
@@ -110,12 +110,9 @@ namespace EntityFactory.WizardPages
 						{
 							BLLSingleton.Instance.Init(FactoryConnectionStringleton.Instance.EFConnString);
 						}
-						else
-						{
-							EFConnString.ChangeServer(AppSettings.DBServer);
-							EFConnString.ChangeUserID(AppSettings.DBServerUserID);
-							EFConnString.ChangePassword(AppSettings.DBServerPassword);
-						}
+						EFConnString.ChangeServer(AppSettings.DBServer);
+						EFConnString.ChangeUserID(AppSettings.DBServerUserID);
+						EFConnString.ChangePassword(AppSettings.DBServerPassword);
 						break;
 				}
 				e.Handled = false;

@@ -216,8 +216,9 @@ namespace EntityFactory.WizardPages
                 ParentWiz.SharedData.AddUpdateItem("StoredProcedures", StoredProcedures);
                 CanEnablePage = StoredProcedures.Count > 0;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ex.ShowExMessageBox();
             }
         }
         #endregion

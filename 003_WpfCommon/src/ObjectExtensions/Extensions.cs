@@ -1,5 +1,5 @@
 /*
- * Decides whether two values are equal by walking their structure. Primitives, strings, date-times
+ * Decides whether two values are equal by walking their structure. Primitives, enums, strings, date-times
  * and StringBuilders are compared directly, lists and arrays item by item, and any other object
  * property by property. The runtime type of the first argument picks the branch. Nested values go
  * back through the same method, so a whole object graph is compared down to its leaves.
@@ -23,21 +23,21 @@ namespace ObjectExtensions
                 // The branch is chosen from the runtime type of the first object, not from T, so
                 // CompareEquals<object> on a boxed int still takes the primitive path.
                 Type t = objectFromCompare.GetType();
-                if (t.IsPrimitive)
+                if (t.IsPrimitive || t.IsEnum)
                 {
                     IsEqual = objectFromCompare.Equals(objectToCompare);
                 }
-                else if (t.FullName.Contains("System.String"))
+                else if (t == typeof(string))
                 {
                     IsEqual = (objectFromCompare as string) == (objectToCompare as string);
                 }
-                else if (t.FullName.Contains("DateTime"))
+                else if (t.FullName.StartsWith("System.DateTime"))
                 {
                     // Both values are formatted with ToString and parsed back, so only what that
                     // text form carries takes part in the tick comparison.
                     IsEqual = DateTime.Parse(objectFromCompare.ToString()).Ticks == DateTime.Parse(objectToCompare.ToString()).Ticks;
                 }
-                else if (t.FullName.Contains("System.Text.StringBuilder"))
+                else if (t == typeof(StringBuilder))
                 {
                     string strValueOfFromObject = (objectFromCompare as StringBuilder).ToString();
                     string strValueOfToObject = (objectToCompare as StringBuilder).ToString();
@@ -91,8 +91,8 @@ namespace ObjectExtensions
 
                     foreach (PropertyInfo pi in myPropertyInfo)
                     {
-                        object value1 = objectFromCompare.GetType().GetProperty(pi.Name).GetValue(objectFromCompare, null);
-                        object value2 = objectToCompare.GetType().GetProperty(pi.Name).GetValue(objectToCompare, null);
+                        object value1 = objectFromCompare.GetType().GetProperty(pi.Name, flags).GetValue(objectFromCompare, null);
+                        object value2 = objectToCompare.GetType().GetProperty(pi.Name, flags).GetValue(objectToCompare, null);
 
                         // A null on one side makes the pair unequal; nulls on both sides count as
                         // equal and the loop moves on.
@@ -104,7 +104,7 @@ namespace ObjectExtensions
                         {
                             // Both values are converted to the runtime type of the second object's
                             // property value before they are compared recursively.
-                            Type targetType = t.GetProperty(pi.Name).GetValue(objectToCompare, null).GetType();
+                            Type targetType = value2.GetType();
 
                             IsEqual = CompareEquals(Convert.ChangeType(value1, targetType),
                                 Convert.ChangeType(value2, targetType), includeNonPublic);

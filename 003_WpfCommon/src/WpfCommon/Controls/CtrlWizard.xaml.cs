@@ -325,9 +325,11 @@ namespace WpfCommon.Controls
         /// </summary>
        public CtrlWizard()
         {
-            // Only builds the XAML. Pages, WizConfig, SharedData and DataContext stay unset and
-            // ActivePageIndex stays 0, so WizConfig and SharedData must be assigned before
-            // UpdatedConfig is called, because InitWithConfig reads both.
+            // Only builds the XAML. Pages, WizConfig, SharedData and DataContext stay unset, so
+            // WizConfig and SharedData must be assigned before UpdatedConfig is called, because
+            // InitWithConfig reads both. ActivePageIndex starts at -1, as in the constructor below,
+            // so that the first UpdatedConfig really shows the first page.
+            this.ActivePageIndex = -1;
             this.InitializeComponent();
         }
 
@@ -422,7 +424,7 @@ namespace WpfCommon.Controls
                 this.SharedData.AddUpdateItem("WizardPages", this.Pages);
             }
 
-            // Shows the first page. If the wizard is already on index 0, as on a call from
+            // Shows the first page. If the wizard is already on index 0, as on a later call from
             // UpdatedConfig, this does nothing.
             this.UpdateForm(0);
         }
@@ -544,7 +546,7 @@ namespace WpfCommon.Controls
 
         #region navigation
         /// <summary>
-        /// Compares by PageName and runtime type name, not by reference. Last() throws
+        /// Compares by PageName, ShortName and runtime type name, not by reference. Last() throws
         /// InvalidOperationException when Pages is empty.
         /// </summary>
         public bool IsLastPage(WizardPageBase page)
@@ -552,21 +554,21 @@ namespace WpfCommon.Controls
             var result = false;
             var lastPage = this.Pages.Last();
 
-            result = lastPage.PageName == page.PageName && lastPage.GetType().Name == page.GetType().Name;
+            result = lastPage.PageName == page.PageName && lastPage.ShortName == page.ShortName && lastPage.GetType().Name == page.GetType().Name;
 
             return result;
         }
 
         /// <summary>
-        /// Compares by PageName only, so any page with the same PageName as the first page counts
-        /// as first and disables Previous.
+        /// Compares by PageName and ShortName, so only the first page counts as first and
+        /// disables Previous.
         /// </summary>
         public bool IsFirstPage(WizardPageBase page)
         {
             var result = false;
             var first = this.Pages.First();
 
-            result = first.PageName == page.PageName;
+            result = first.PageName == page.PageName && first.ShortName == page.ShortName;
 
             return result;
         }

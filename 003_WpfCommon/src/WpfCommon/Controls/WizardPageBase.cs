@@ -62,7 +62,7 @@ namespace WpfCommon.Controls
         /// Gets a Window object that represents the window that contains this WizardPageBase derived object.
         /// When this object is used in a design-time designer, this property will be null.
         /// </summary>
-        public Window ParentWindow => this.ParentWiz.ParentWindow;
+        public Window ParentWindow => this.ParentWiz?.ParentWindow;
 
         /// <summary>
         /// Gets or sets a title that represents the current page.
