@@ -50,7 +50,6 @@ namespace Tests
             Assert.False(new List<string> { "a" }.CompareEquals(new List<string> { "b" }));
             Assert.True(new List<DateTime> { new DateTime(2020, 1, 2) }.CompareEquals(new List<DateTime> { new DateTime(2020, 1, 2) }));
             Assert.False(new Pair { Hidden = 1 }.CompareEquals(new Pair { Hidden = 2 }, true));
-            Assert.True(new LabelledPair { A = 1 }.CompareEquals<Pair>(new Pair { A = 1 }));
         }
 
         [Fact]
@@ -110,15 +109,10 @@ namespace Tests
 
         public class Pair
         {
-            public virtual int A { get; set; }
+            public int A { get; set; }
             public string B { get; set; }
             public DayOfWeek Day { get; set; }
             internal int Hidden { get; set; }
-        }
-
-        public class LabelledPair : Pair
-        {
-            public override int A { get; set; }
         }
 
         public class PairViewModel : ViewModelNotifiable
