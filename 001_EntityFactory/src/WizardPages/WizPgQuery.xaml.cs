@@ -234,8 +234,9 @@ namespace EntityFactory.WizardPages
 		{
 			if (query.TrimStart().IsLike("SELECT%"))
 			{
-				Match select = Regex.Match(query.TrimStart(), @"^SELECT\b\s*(DISTINCT\s+)?(TOP\s*(\([^)]*\)|\d+)(\s+PERCENT)?(\s+WITH\s+TIES)?\s*)?", RegexOptions.IgnoreCase);
-				query = query.TrimStart().Substring(select.Length);
+				query = query.TrimStart();
+				Match select = Regex.Match(query, @"^SELECT\b\s*(DISTINCT\s+)?(TOP\s*(\([^)]*\)|\d+)(\s+PERCENT)?(\s+WITH\s+TIES)?\s*)?", RegexOptions.IgnoreCase);
+				query = query.Substring(select.Length);
 
 				query = $"{(execute ? "" : "SET NOEXEC ON; ")}SELECT {select.Groups[1].Value}TOP(0) {query}";
 			}
