@@ -57,17 +57,17 @@ namespace EntityFactory.ViewModels
 
         public bool CreateSqlParams
         {
-            get { return createSqlParms; }
+            get { return createSqlParams; }
             set
             {
-                if ( value != createSqlParms)
+                if ( value != createSqlParams)
                 {
-                    createSqlParms = value;
+                    createSqlParams = value;
                     NotifyPropertyChanged(nameof(CreateSqlParams));
                 }
             }
         }
-        private bool createSqlParms = false;
+        private bool createSqlParams = false;
 
         public string ModelAttributes
         {
@@ -146,17 +146,17 @@ namespace EntityFactory.ViewModels
 
         public bool OverwriteViewmodelFiles
         {
-            get { return overwriteViewodelFiles; }
+            get { return overwriteViewmodelFiles; }
             set
             {
-                if (value != overwriteViewodelFiles)
+                if (value != overwriteViewmodelFiles)
                 {
-                    overwriteViewodelFiles = value;
+                    overwriteViewmodelFiles = value;
                     NotifyPropertyChanged(nameof(OverwriteViewmodelFiles));
                 }
             }
         }
-        private bool overwriteViewodelFiles = false;
+        private bool overwriteViewmodelFiles = false;
 
         public string ViewmodelAttributes
         {
